@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    public static Transform snowball;  //the prefab Sheji fires
+    static Transform snowball;  //the prefab Sheji fires
 
     public static void Register()
     {
