@@ -15,7 +15,7 @@ public class Endscene : MonoBehaviour {
     public int guankanum;
     private int guankamax;
     private int speed = 5;
-    private int i = 1;
+    private int audio_switch = 1;
     private int tip = 1;
     private bool up = false;
     private bool down = false;
@@ -59,15 +59,15 @@ public class Endscene : MonoBehaviour {
         });
         m_button_audio = GameObject.Find("Canvas").transform.Find("Button_audio").GetComponent<Button>();
         m_button_audio.onClick.AddListener(delegate () {
-            if (i == 1)
+            if (audio_switch == 1)
             {
                 GameObject.Find("Plane").GetComponent<AudioSource>().Stop();
-                i = 0;
+                audio_switch = 0;
             }
             else
             {
                 GameObject.Find("Plane").GetComponent<AudioSource>().Play();
-                i = 1;
+                audio_switch = 1;
             }
         });
 

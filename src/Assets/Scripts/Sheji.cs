@@ -13,7 +13,7 @@ public class Sheji : MonoBehaviour
     public Transform newobject;  //雪球类型
     public int sdshu = 0; //雪球初始数
     public AudioClip m_shootclip;  //发射声音
-    private int i = 1;  //声音开关
+    private int audio_switch = 1;  //声音开关
     AudioSource m_audio;
 
     private bool go = false;  //发射
@@ -125,16 +125,16 @@ public class Sheji : MonoBehaviour
         m_button_audio = GameObject.Find("Canvas").transform.Find("Button_audio").GetComponent<UnityEngine.UI.Button>();
         m_button_audio.onClick.AddListener(() =>
         {
-            if (i == 1)
+            if (audio_switch == 1)
             {
                 GameObject.Find("Plane").GetComponent<AudioSource>().Stop();
-                i = 0;
+                audio_switch = 0;
             }
             else
             {
                 GameObject.Find("Plane").GetComponent<AudioSource>().Play();
                 
-                i = 1;
+                audio_switch = 1;
             }
         });
 
@@ -323,7 +323,7 @@ public class Sheji : MonoBehaviour
             if (sdshu > 0 &&succseccful==0)
 
             {
-                if (i == 1)
+                if (audio_switch == 1)
                 {
                     m_audio.PlayOneShot(m_shootclip);
                 }
