@@ -25,7 +25,7 @@ public class Rocket : MonoBehaviour {
             GameObject.Find("Canvas").transform.Find("Text_sdshu").GetComponent<UnityEngine.UI.Text>().text = string.Format("雪球数：{0}", rocketnum);
 
             GameObject prefab = Resources.Load<GameObject>("xueqiu_text0");
-            GameObject cube = GameObject.Instantiate(prefab, other.transform.position, Quaternion.identity);
+            GameObject.Instantiate(prefab, other.transform.position, Quaternion.identity);
             Destroy(this.gameObject);
             Destroy(other.gameObject);
         }
@@ -39,7 +39,7 @@ public class Rocket : MonoBehaviour {
             GameObject.Find("Canvas").transform.Find("Text_sdshu").GetComponent<UnityEngine.UI.Text>().text = string.Format("雪球数：{0}", rocketnum);
 
             GameObject prefab = Resources.Load<GameObject>("xueqiu_text1");
-            GameObject cube = GameObject.Instantiate(prefab, other.transform.position, Quaternion.identity);
+            GameObject.Instantiate(prefab, other.transform.position, Quaternion.identity);
             Destroy(this.gameObject);
             Destroy(other.gameObject);
         }
@@ -53,7 +53,7 @@ public class Rocket : MonoBehaviour {
             GameObject.Find("Canvas").transform.Find("Text_sdshu").GetComponent<UnityEngine.UI.Text>().text = string.Format("雪球数：{0}", rocketnum);
 
             GameObject prefab = Resources.Load<GameObject>("xueqiu_text2");
-            GameObject cube = GameObject.Instantiate(prefab, other.transform.position, Quaternion.identity);
+            GameObject.Instantiate(prefab, other.transform.position, Quaternion.identity);
             Destroy(this.gameObject);
             Destroy(other.gameObject);
         }

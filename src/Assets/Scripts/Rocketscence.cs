@@ -24,7 +24,7 @@ public class Rocketscence : MonoBehaviour {
             GameObject.Find("Canvas").transform.Find("Text_sdshu").GetComponent<UnityEngine.UI.Text>().text = string.Format("雪球数：{0}", rocketnum);
 
             GameObject prefab = Resources.Load<GameObject>("xueqiu_text0");
-            GameObject cube = GameObject.Instantiate(prefab, other.transform.position, Quaternion.identity);
+            GameObject.Instantiate(prefab, other.transform.position, Quaternion.identity);
             Destroy(other.gameObject);
         }
 
@@ -37,7 +37,7 @@ public class Rocketscence : MonoBehaviour {
             GameObject.Find("Canvas").transform.Find("Text_sdshu").GetComponent<UnityEngine.UI.Text>().text = string.Format("雪球数：{0}", rocketnum);
 
             GameObject prefab = Resources.Load<GameObject>("xueqiu_text1");
-            GameObject cube = GameObject.Instantiate(prefab, other.transform.position, Quaternion.identity);
+            GameObject.Instantiate(prefab, other.transform.position, Quaternion.identity);
             Destroy(other.gameObject);
         }
 
@@ -50,7 +50,7 @@ public class Rocketscence : MonoBehaviour {
             GameObject.Find("Canvas").transform.Find("Text_sdshu").GetComponent<UnityEngine.UI.Text>().text = string.Format("雪球数：{0}", rocketnum);
 
             GameObject prefab = Resources.Load<GameObject>("xueqiu_text2");
-            GameObject cube = GameObject.Instantiate(prefab, other.transform.position, Quaternion.identity);
+            GameObject.Instantiate(prefab, other.transform.position, Quaternion.identity);
             Destroy(other.gameObject);
         }
     }
