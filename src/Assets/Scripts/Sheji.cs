@@ -88,7 +88,7 @@ public class Sheji : MonoBehaviour
         m_button_try.onClick.AddListener(() =>
         {
             //跳转到当前场景进行重新判断
-            SceneManager.LoadScene((SceneManager.GetActiveScene()).name);
+            SceneManager.LoadScene(SceneManager.GetActiveScene().name);
 
         });
 
