@@ -1,5 +1,5 @@
-// The game's scripts played through the Unity stand-in, in the scenes the example builds: one test a job of
-// shared/jobs.md, then the rules and branches the jobs rest on. Frames are multiples of 0.25 s, so times are exact.
+// The game's scripts played through the Unity stand-in, in the scenes the example builds: one test a job of the
+// game, then the rules and branches the jobs rest on. Frames are multiples of 0.25 s, so times are exact.
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
